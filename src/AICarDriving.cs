@@ -63,12 +63,11 @@ public class AICarDriving : MonoBehaviour {
 	}
 
 	void GetPath(){
-		// The result includes PathGroup itself, so the group root becomes the first waypoint; only
-		// this car's own transform is skipped.
+		// The result includes PathGroup itself, which is skipped so only its children form the path.
 		Transform[] t_r = PathGroup.GetComponentsInChildren<Transform> ();
 		Path = new List<Transform>();
 		for (int i = 0; i < t_r.Length; i++) {
-			if(t_r[i] != transform)
+			if(t_r[i] != PathGroup)
 				Path.Add (t_r[i]);
 
 		}
