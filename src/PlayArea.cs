@@ -208,6 +208,7 @@ public class PlayArea : MonoBehaviour
 		playAreaAnimation.Play ("PlayAreaToComplet");
 		CompleteAnimation.Play ("CompleteCanvas");
 		CompleteCan.enabled = true;
+		StartCoroutine ("LComplete");
 		// Stops the countdown, so the stars reflect the time at completion and the level cannot
 		// complete twice.
 		oneTimeCall = false;
