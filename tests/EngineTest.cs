@@ -19,6 +19,27 @@ public abstract class EngineTest {
 		Time.timeScale = 1;
 	}
 
+	/// <summary>The "Main" scene after its first frames, with the given Mode and Level stored.</summary>
+	protected static PlayArea Round (int mode, int level = 1) {
+		Application.LoadLevel ("Main");
+		PlayerPrefs.SetInt ("Mode", mode);
+		PlayerPrefs.SetInt ("Level", level);
+		Scenes.PersistentObjects ();
+		Scenes.RegisterLevels ();
+		PlayArea area = Scenes.MainScene ();
+		Step (2);
+		return area;
+	}
+
+	protected static GameObject Car { get { return GameObject.FindWithTag ("Player"); } }
+
+	/// <summary>Drives the player car into the active checkpoint, if there is one.</summary>
+	protected static void ReachCheckPoint () {
+		GameObject checkpoint = GameObject.FindWithTag ("CheckPoint");
+		if (checkpoint)
+			Car.SendMessage ("OnTriggerEnter", checkpoint.GetComponent<Collider> ());
+	}
+
 	protected static void Step (int frames, float seconds = 0.1f) {
 		for (int i = 0; i < frames; i++)
 			PlayerLoop.Step (seconds);
