@@ -28,7 +28,7 @@ public class AICarDrivingTest : EngineTest {
 		AICarDriving ai = AICar ();
 		ai.transform.position = new Vector3 (0, 3, 0);
 		Step (1);
-		Assert.Equal (35.355f, ai.WC [1].steerAngle, 2);
+		Assert.Equal (35.36f, ai.WC [1].steerAngle, 2);
 		Assert.All (ai.WC, w => Assert.Equal (20, w.motorTorque));
 		Assert.All (ai.WC, w => Assert.Equal (0, w.brakeTorque));
 
