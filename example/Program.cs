@@ -7,7 +7,7 @@ using UnityEngine;
 /// steps one-second frames and drives the player car into each active checkpoint. Each line printed
 /// is read from the game's own state.
 /// </summary>
-static class Program {
+public static class Program {
 
 	static void Main () {
 		Scenes.PersistentObjects ();
@@ -30,13 +30,18 @@ static class Program {
 		Application.LoadLevel ("Main");
 		Scenes.MainScene ();
 		for (int frame = 0; frame < 6; frame++) {
-			GameObject car = GameObject.FindWithTag ("Player");
-			GameObject checkpoint = GameObject.FindWithTag ("CheckPoint");
-			if (car && checkpoint) {
-				car.transform.position = checkpoint.transform.position;
-				car.SendMessage ("OnTriggerEnter", checkpoint.GetComponent<Collider> ());
-			}
+			ReachCheckPoint ();
 			Step ();
+		}
+	}
+
+	/// <summary>Moves the player car into the active checkpoint, if both are there, as the physics would report it.</summary>
+	public static void ReachCheckPoint () {
+		GameObject car = GameObject.FindWithTag ("Player");
+		GameObject checkpoint = GameObject.FindWithTag ("CheckPoint");
+		if (car && checkpoint) {
+			car.transform.position = checkpoint.transform.position;
+			car.SendMessage ("OnTriggerEnter", checkpoint.GetComponent<Collider> ());
 		}
 	}
 

@@ -33,12 +33,7 @@ public abstract class EngineTest {
 
 	protected static GameObject Car { get { return GameObject.FindWithTag ("Player"); } }
 
-	/// <summary>Drives the player car into the active checkpoint, if there is one.</summary>
-	protected static void ReachCheckPoint () {
-		GameObject checkpoint = GameObject.FindWithTag ("CheckPoint");
-		if (checkpoint)
-			Car.SendMessage ("OnTriggerEnter", checkpoint.GetComponent<Collider> ());
-	}
+	protected static void ReachCheckPoint () { Program.ReachCheckPoint (); }
 
 	protected static void Step (int frames, float seconds = 0.1f) {
 		for (int i = 0; i < frames; i++)
