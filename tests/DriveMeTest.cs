@@ -5,6 +5,7 @@ public class DriveMeTest : EngineTest {
 	DriveMe drive;
 	Rigidbody body;
 	RCCCarControllerV2 controller;
+	Collider carCollider;
 	GameObject city = new GameObject ("City") { tag = "CITY" };
 
 	void Play (int mode = 2) {
@@ -12,6 +13,7 @@ public class DriveMeTest : EngineTest {
 		drive = Car.GetComponent<DriveMe> ();
 		body = Car.GetComponent<Rigidbody> ();
 		controller = Car.GetComponent<RCCCarControllerV2> ();
+		carCollider = Car.AddComponent<Collider> ();
 	}
 
 	/// <summary>Rotors out, then 45 km/h on the ground, and 3 s on to full flight.</summary>
@@ -22,7 +24,7 @@ public class DriveMeTest : EngineTest {
 	}
 
 	void Hit (GameObject other) {
-		Collision collision = new Collision { gameObject = other, contacts = new[] { new ContactPoint { thisCollider = Car.AddComponent<Collider> () } } };
+		Collision collision = new Collision { gameObject = other, contacts = new[] { new ContactPoint { thisCollider = carCollider } } };
 		Car.SendMessage ("OnCollisionEnter", collision);
 	}
 
