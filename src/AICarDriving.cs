@@ -141,7 +141,8 @@ public class AICarDriving : MonoBehaviour {
 		yield return new WaitForSeconds (resetTime);
 
 		// X and Z are rounded to centimetres and height is ignored. A car that moved less than
-		// that across resetTime (10 s) counts as stuck.
+		// that across resetTime (10 s) counts as stuck. The check then starts over for the next
+		// resetTime.
 		double xx = System.Math.Round (transform.position.x, 2);
 		double zz = System.Math.Round (transform.position.z, 2);
 		double xx1 = System.Math.Round (MyLastPosition.x, 2);
@@ -151,6 +152,7 @@ public class AICarDriving : MonoBehaviour {
 			ResetMe ();
 		}
 		MyLastPosition = transform.position;
+		StartCoroutine ("AccidentCheck");
 	}
 
 

@@ -63,6 +63,8 @@ public class AICarDrivingTest : EngineTest {
 		Assert.Equal (0, stuck.currentObj);
 		Assert.Equal (0, held.transform.position.z);
 		Assert.Equal (1, moving.transform.position.z);
+		Step (101);
+		Assert.Equal (-20, moving.transform.position.z);
 	}
 
 	[Fact]
