@@ -47,10 +47,10 @@ public class ChooseLevel : MonoBehaviour {
 	public void LevelClick(int level)
 	{
 		btPlay ();
-		nextBool = true;
-		// Only unlocked levels are stored. Level numbers are 1-based against levelBT, and the
-		// chosen button is disabled while the rest are re-enabled.
+		// Only unlocked levels are stored and enable Next. Level numbers are 1-based against
+		// levelBT, and the chosen button is disabled while the rest are re-enabled.
 		if (tempUnlockLevel >= level) {
+			nextBool = true;
 			PlayerPrefs.SetInt ("Level", level);
 			for (int i = 1; i <= levelBT.Length; i++) {
 				if (i == level) {
@@ -72,7 +72,7 @@ public class ChooseLevel : MonoBehaviour {
 	}
 	public void nextClick()
 	{
-		// Next does nothing until a level has been clicked in this scene.
+		// Next does nothing until an unlocked level has been clicked in this scene.
 		if (nextBool) {
 			btPlay ();
 			Application.LoadLevel ("Loading"); 

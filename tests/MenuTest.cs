@@ -55,6 +55,9 @@ public class ChooseLevelTest : EngineTest {
 
 		menu.nextClick ();
 		Assert.Equal ("", Application.loadedLevelName);
+		menu.LevelClick (2);
+		menu.nextClick ();
+		Assert.Equal ("", Application.loadedLevelName);
 		menu.LevelClick (1);
 		Assert.Equal (1, PlayerPrefs.GetInt ("Level"));
 		Assert.False (menu.levelBT [0].interactable);
