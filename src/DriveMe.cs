@@ -343,8 +343,8 @@ public class DriveMe : MonoBehaviour {
 			{
 				if (IsFlyCar)
 				{
-					// Unlike the collision path, this leaves the plane image, pref, speed,
-					// boosters and driving control unchanged.
+					// Unlike the collision path, this leaves the plane image, pref, speed and
+					// boosters unchanged; driving control is handed back.
 					if (IsTriger)
 					{
 						GetComponent<Animation>()["Take 001"].speed = -1;
@@ -357,6 +357,17 @@ public class DriveMe : MonoBehaviour {
 						DestroyFan = false;
 						StopCoroutine("StartSkyFly");
 						StopCoroutine("FanFlag");
+						GameObject obj = GameObject.FindWithTag("Player");
+						if (obj)
+						{
+							RCCCarControllerV2 rCCCarControllerV2 = obj.GetComponent<RCCCarControllerV2>();
+							if (rCCCarControllerV2)
+							{
+								rCCCarControllerV2.isDrive = true;
+								rCCCarControllerV2.isSteerControl = true;
+								joystick.SetActive(false);
+							}
+						}
 					}
 				}
 			}

@@ -131,6 +131,8 @@ public class DriveMeTest : EngineTest {
 		Car.SendMessage ("OnTriggerEnter", city.AddComponent<Collider> ());
 		Assert.False (drive.IsFlyCar);
 		Assert.Equal (1, PlayerPrefs.GetInt ("plane"));
+		Assert.True (controller.isDrive && controller.isSteerControl);
+		Assert.False (drive.joystick.activeSelf);
 	}
 
 	[Fact]
