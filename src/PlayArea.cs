@@ -411,9 +411,9 @@ public class PlayArea : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		BTSound();
-		// Steps the stored Level back by one so the Loading scene reloads the level that
-		// levelComplete advanced past.
-		PlayerPrefs.SetInt ("Level", PlayerPrefs.GetInt ("Level") - 1);
+		// Stores the level just played again, so the Loading scene reloads it whether or not
+		// levelComplete advanced Level.
+		PlayerPrefs.SetInt ("Level", tempLevel);
 		Application.LoadLevel ("Loading");
 	}
 

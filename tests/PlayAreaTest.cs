@@ -54,6 +54,8 @@ public class PlayAreaTest : EngineTest {
 		Assert.Equal (1, Stars (area));
 		Assert.Equal (4, PlayerPrefs.GetInt ("unlockLevel"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Level"));
+		area.RestartLevelCompletClick ();
+		Assert.Equal (1, PlayerPrefs.GetInt ("Level"));
 	}
 
 	[Fact]
@@ -143,7 +145,7 @@ public class PlayAreaTest : EngineTest {
 		Assert.Equal (1, PlayerPrefs.GetInt ("plane"));
 
 		area.RestartLevelCompletClick ();
-		Assert.Equal (2, PlayerPrefs.GetInt ("Level"));
+		Assert.Equal (3, PlayerPrefs.GetInt ("Level"));
 		Assert.Equal ("Loading", Application.loadedLevelName);
 		Round (2).NextClick ();
 		Assert.Equal ("Loading", Application.loadedLevelName);
