@@ -39,6 +39,7 @@ public class PlayArea : MonoBehaviour
 	public Image star2;
 	public Image star3;
 	public Sprite s1, s2,s3;
+	Coroutine pauseRoutine;
 
 	void Start ()
 	{
@@ -368,7 +369,7 @@ public class PlayArea : MonoBehaviour
 		PauseAnimation.Play ("PlayAreatoPauseforPause");
 		BTSound ();
 		PauseCan.enabled = true;
-		StartCoroutine (EnableDisableCanvas (PlayAreaCan, true));
+		pauseRoutine = StartCoroutine (EnableDisableCanvas (PlayAreaCan, true));
 	}
 
 	IEnumerator EnableDisableCanvas (Canvas oneCanvas, bool canBool)
@@ -391,8 +392,10 @@ public class PlayArea : MonoBehaviour
 	public void ResumeClick ()
 	{
 		// This must run before the coroutine starts. WaitForSeconds uses scaled time, so its wait
-		// would never end at a time scale of zero.
+		// would never end at a time scale of zero. A pause still waiting on its animation is
+		// stopped, so it cannot freeze the game after the resume.
 		Time.timeScale = 1;
+		StopCoroutine (pauseRoutine);
 		ShowSteering ();
 		playAreaAnimation.Play ("ResumeForPA");
 		PauseAnimation.Play ("ResumeForPause");

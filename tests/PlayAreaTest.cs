@@ -130,6 +130,13 @@ public class PlayAreaTest : EngineTest {
 		Assert.Equal (1, Time.timeScale);
 		Assert.True (area.PlayAreaCan.enabled);
 		Assert.True (Controller.isSteerControl);
+
+		area.PauseClick ();
+		Step (5);
+		area.ResumeClick ();
+		Step (20);
+		Assert.Equal (1, Time.timeScale);
+		Assert.True (area.PlayAreaCan.enabled);
 	}
 
 	[Fact]

@@ -9,16 +9,17 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine {
 
-	public class MonoBehaviour : Behaviour {
-		class Routine {
-			public IEnumerator body;
-			public string name;
-			public int frame;
-			public double at;
-		}
+	/// <summary>A running coroutine, as StartCoroutine hands it back for StopCoroutine.</summary>
+	public sealed class Coroutine {
+		internal IEnumerator body;
+		internal string name;
+		internal int frame;
+		internal double at;
+	}
 
+	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		List<Routine> routines = new List<Routine> ();
+		List<Coroutine> routines = new List<Coroutine> ();
 
 		internal bool running { get { return alive && enabled && gameObject.activeInHierarchy; } }
 
@@ -36,20 +37,23 @@ namespace UnityEngine {
 
 		public void StartCoroutine (string methodName) { Run ((IEnumerator)Call (methodName), methodName); }
 
-		public void StartCoroutine (IEnumerator routine) { Run (routine, null); }
+		public Coroutine StartCoroutine (IEnumerator routine) { return Run (routine, null); }
 
 		public void StopCoroutine (string methodName) { routines.RemoveAll (r => r.name == methodName); }
+
+		public void StopCoroutine (Coroutine routine) { routines.Remove (routine); }
 
 		public static void print (object message) { Console.WriteLine (message); }
 
 		// A coroutine runs at once up to its first yield, as in the engine.
-		void Run (IEnumerator body, string name) {
-			Routine r = new Routine { body = body, name = name };
+		Coroutine Run (IEnumerator body, string name) {
+			Coroutine r = new Coroutine { body = body, name = name };
 			routines.Add (r);
 			Resume (r);
+			return r;
 		}
 
-		void Resume (Routine r) {
+		void Resume (Coroutine r) {
 			if (!r.body.MoveNext ()) {
 				routines.Remove (r);
 				return;
@@ -60,14 +64,14 @@ namespace UnityEngine {
 		}
 
 		internal void RunRoutines () {
-			foreach (Routine r in routines.ToArray ())
+			foreach (Coroutine r in routines.ToArray ())
 				if (routines.Contains (r) && PlayerLoop.frame >= r.frame && PlayerLoop.time >= r.at)
 					Resume (r);
 		}
 
 		internal override Component Clone () {
 			MonoBehaviour b = (MonoBehaviour)base.Clone ();
-			b.routines = new List<Routine> ();
+			b.routines = new List<Coroutine> ();
 			b.awoken = b.started = false;
 			return b;
 		}
