@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.IO;
 using UnityEngine.UI;
-using System.Xml.Serialization;
 using UnityEngine;
 
 public class PlayArea : MonoBehaviour
