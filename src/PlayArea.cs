@@ -14,10 +14,10 @@ public class PlayArea : MonoBehaviour
 	float timeTemp;
 	float min;
 	float sec;
-	bool oneTimeCall;
+	bool clockRunning;
 	public List<Transform> path;
 	public Transform[] levelPoint;
-	int j = 0;
+	int levelPointCount = 0;
 	public int currentObj;
 	public Canvas PlayAreaCan;
 	public Canvas PauseCan;
@@ -42,7 +42,7 @@ public class PlayArea : MonoBehaviour
 	{
 		// Resets the time scale in case the previous scene was left while paused.
 		Time.timeScale = 1;
-		oneTimeCall = true;
+		clockRunning = true;
 		playAreaAnimation.Play ("PlayAreaAnim");
 
 		GameObject _ADDscriptObj = GameObject.Find ("Add");
@@ -69,13 +69,13 @@ public class PlayArea : MonoBehaviour
 	public void activeFreeModeObject ()
 	{
 		Instantiate (Resources.Load ("FreeModeLevel"));
-		GameObject [] MainAreaHi = GameObject.FindGameObjectsWithTag ("Mesh");
+		GameObject [] meshObjects = GameObject.FindGameObjectsWithTag ("Mesh");
 		// The integer Range excludes 5, so the index is 0–4 and coinMesh needs five entries.
 		int tempRan = UnityEngine.Random.Range (0, 5);
 		if (tempRan == 5)
 			tempRan = 4;
 
-		foreach (GameObject levelObj in MainAreaHi) {
+		foreach (GameObject levelObj in meshObjects) {
 			MeshFilter meshfilter = levelObj.GetComponent<MeshFilter> ();
 			meshfilter.mesh = coinMesh [tempRan];
 
@@ -86,12 +86,12 @@ public class PlayArea : MonoBehaviour
 	public void activeLevelObject ()
 	{
 		Instantiate (Resources.Load ("Level" + tempLevel));
-		GameObject [] MainAreaHi = GameObject.FindGameObjectsWithTag ("Mesh");
+		GameObject [] meshObjects = GameObject.FindGameObjectsWithTag ("Mesh");
 		int tempRan = UnityEngine.Random.Range (0, 5);
 		if (tempRan == 5)
 			tempRan = 4;
 
-		foreach (GameObject levelObj in MainAreaHi) {
+		foreach (GameObject levelObj in meshObjects) {
 			MeshFilter meshfilter = levelObj.GetComponent<MeshFilter> ();
 			meshfilter.mesh = coinMesh [tempRan];
 
@@ -144,9 +144,9 @@ public class PlayArea : MonoBehaviour
 		GameObject levelCheckPoint = GameObject.FindGameObjectWithTag ("LevelCheckPoint");
 		pathTransform = levelCheckPoint.GetComponentsInChildren<Transform> ();
 		path = new List<Transform> ();  // Path Transform
-		foreach (Transform path_Transform in pathTransform) {
-			if (path_Transform.name == "pound") {
-				path.Add (path_Transform);
+		foreach (Transform pointTransform in pathTransform) {
+			if (pointTransform.name == "pound") {
+				path.Add (pointTransform);
 			}
 		}
 		levelPoint = new Transform[path.Count];  // LookTransform
@@ -155,8 +155,8 @@ public class PlayArea : MonoBehaviour
 		// order they sit under LevelCheckPoint.
 		for (int pathCounter = 0; pathCounter < pathTransform.Length; pathCounter++) {
 			if (pathTransform [pathCounter].name == "pound") {
-				levelPoint [j] = pathTransform [pathCounter];
-				j++;
+				levelPoint [levelPointCount] = pathTransform [pathCounter];
+				levelPointCount++;
 			}
 		}
 
@@ -176,7 +176,7 @@ public class PlayArea : MonoBehaviour
 	{
 		// Hides the checkpoint just reached, then shows the next one and the one after it. A
 		// "Parking" tag is left as is. Once the last point is passed, the level completes, and
-		// only while oneTimeCall is still set.
+		// only while clockRunning is still set.
 		levelPoint [currentObj].gameObject.SetActive (false);
 		currentObj++;
 
@@ -187,7 +187,7 @@ public class PlayArea : MonoBehaviour
 			if (currentObj < levelPoint.Length - 1) {
 				levelPoint [currentObj + 1].gameObject.SetActive (true);
 			}
-		} else if (oneTimeCall)
+		} else if (clockRunning)
 			LevelComplete ();
 
 	}
@@ -197,24 +197,24 @@ public class PlayArea : MonoBehaviour
 		HideSteering ();
 		GameObject arrow1 = GameObject.Find ("Arow_1");
 		if (arrow1) {
-			LookAtArrow arrow1FlagCall = arrow1.GetComponent<LookAtArrow> ();
-			if (arrow1FlagCall) {
-				arrow1FlagCall.Flag = false;
+			LookAtArrow arrowLook = arrow1.GetComponent<LookAtArrow> ();
+			if (arrowLook) {
+				arrowLook.Flag = false;
 			}
 		}
 		setStar ();
 		playAreaAnimation.Play ("PlayAreaToComplet");
 		CompleteAnimation.Play ("CompleteCanvas");
 		CompleteCan.enabled = true;
-		StartCoroutine ("LComplete");
+		StartCoroutine ("CompleteDelay");
 		// Stops the countdown, so the stars reflect the time at completion and the level cannot
 		// complete twice.
-		oneTimeCall = false;
-		levelComplete ();
+		clockRunning = false;
+		saveProgress ();
 		AdDisplay ();
 	}
 
-	IEnumerator LComplete ()
+	IEnumerator CompleteDelay ()
 	{
 		yield return new WaitForSeconds (1);
 		PlayAreaCan.enabled = false;
@@ -243,16 +243,16 @@ public class PlayArea : MonoBehaviour
 
 	public void planeClick ()
 	{
-		GameObject _carMovemint = GameObject.FindGameObjectWithTag ("Player");
-		if (_carMovemint) {
-			DriveMe _plane = _carMovemint.GetComponent<DriveMe> ();
-			if (_plane) {
-				_plane.PlaneTakeClick ();
+		GameObject playerCar = GameObject.FindGameObjectWithTag ("Player");
+		if (playerCar) {
+			DriveMe driveMe = playerCar.GetComponent<DriveMe> ();
+			if (driveMe) {
+				driveMe.PlaneTakeClick ();
 			}
 		}
 	}
 
-	void levelComplete ()
+	void saveProgress ()
 	{
 		// Progress only moves forward. Finishing level 3 with unlockLevel 4 stores 4. Replaying
 		// level 1 with unlockLevel 4 gives 2 >= 4, so nothing changes.
@@ -264,7 +264,7 @@ public class PlayArea : MonoBehaviour
 
 	void Update ()
 	{   
-		// Free mode counts up with no limit. Level mode counts down until oneTimeCall is cleared,
+		// Free mode counts up with no limit. Level mode counts down until clockRunning is cleared,
 		// by a time-out or by completion. For example, 125.7 s shows as "02 : 05".
 		if (tempMode == 1) {
 			timeTemp = timeTemp + Time.deltaTime;
@@ -272,15 +272,15 @@ public class PlayArea : MonoBehaviour
 			sec = Mathf.Floor (timeTemp % 60);
 			timeText.text = string.Format ("{0:00} : {1:00}", min, sec);
 		} else {
-			if (oneTimeCall) {
+			if (clockRunning) {
 				timeTemp = timeTemp - Time.deltaTime;
 				min = Mathf.Floor (timeTemp / 60);
 				sec = Mathf.Floor (timeTemp % 60);
 				timeText.text = string.Format ("{0:00} : {1:00}", min, sec);
 				if (timeTemp <= 0) {
-					// Cleared before gameOverClick so the time-out runs only once.
-					oneTimeCall = false;
-					gameOverClick ();
+					// Cleared before timesUp so the time-out runs only once.
+					clockRunning = false;
+					timesUp ();
 					
 				}
 			}
@@ -289,24 +289,24 @@ public class PlayArea : MonoBehaviour
 
 	}
 
-	void gameOverClick ()
+	void timesUp ()
 	{
 		GameObject arrow1 = GameObject.Find ("Arow_1");
 		if (arrow1) {
-			LookAtArrow arrow1FlagCall = arrow1.GetComponent<LookAtArrow> ();
-			if (arrow1FlagCall) {
-				arrow1FlagCall.Flag = false;
+			LookAtArrow arrowLook = arrow1.GetComponent<LookAtArrow> ();
+			if (arrowLook) {
+				arrowLook.Flag = false;
 			}
 		}
 		HideSteering ();
 		playAreaAnimation.Play ("PlayAreatoTimeUp");
 		timeUpAnimation.Play ("TimeUpAnimation");
 		TimesUpCan.enabled = true;
-		StartCoroutine ("ItimeUp");
+		StartCoroutine ("TimesUpDelay");
 		AdDisplay ();
 	}
 
-	IEnumerator ItimeUp ()
+	IEnumerator TimesUpDelay ()
 	{
 		yield return new WaitForSeconds (1.1f);
 		PlayAreaCan.enabled = false;
@@ -330,9 +330,9 @@ public class PlayArea : MonoBehaviour
 	{
 		GameObject arrow1 = GameObject.Find ("Arow_1");
 		if (arrow1) {
-			LookAtArrow arrow1FlagCall = arrow1.GetComponent<LookAtArrow> ();
-			if (arrow1FlagCall) {
-				arrow1FlagCall.Flag = false;
+			LookAtArrow arrowLook = arrow1.GetComponent<LookAtArrow> ();
+			if (arrowLook) {
+				arrowLook.Flag = false;
 			}
 		}
 		HideSteering ();
@@ -369,20 +369,20 @@ public class PlayArea : MonoBehaviour
 		pauseRoutine = StartCoroutine (EnableDisableCanvas (PlayAreaCan, true));
 	}
 
-	IEnumerator EnableDisableCanvas (Canvas oneCanvas, bool canBool)
+	IEnumerator EnableDisableCanvas (Canvas canvas, bool pause)
 	{
 		
 		yield return new WaitForSeconds (1.1f);
-		if (canBool) {
+		if (pause) {
 			print ("Call");
-			oneCanvas.enabled = false;
+			canvas.enabled = false;
 			// The time scale is set to zero only after the wait, so the pause animation can finish
 			// playing first.
 			Time.timeScale = 0;
 
 		} else {
 			Time.timeScale = 1;
-			oneCanvas.enabled = true;
+			canvas.enabled = true;
 		}
 	}
 
@@ -412,7 +412,7 @@ public class PlayArea : MonoBehaviour
 		Time.timeScale = 1;
 		BTSound();
 		// Stores the level just played again, so the Loading scene reloads it whether or not
-		// levelComplete advanced Level.
+		// saveProgress advanced Level.
 		PlayerPrefs.SetInt ("Level", tempLevel);
 		Application.LoadLevel ("Loading");
 	}
@@ -463,9 +463,9 @@ public class PlayArea : MonoBehaviour
 	{
 		GameObject bgSound = GameObject.Find ("Sound");
 		if (bgSound) {
-			BGSound sounMute = bgSound.GetComponent<BGSound> ();
-			if (sounMute) {
-				sounMute.BTEffect ();
+			BGSound sound = bgSound.GetComponent<BGSound> ();
+			if (sound) {
+				sound.BTEffect ();
 			}
 		}
 	}
