@@ -51,7 +51,7 @@ public class DriveMe : MonoBehaviour {
 		{
 			p.Stop();
 		}
-		StartCoroutine("joystrickdelay");
+		StartCoroutine("JoystickDelay");
 	}
 
 	public void BusterStart()
@@ -63,7 +63,7 @@ public class DriveMe : MonoBehaviour {
 		yield return new WaitForSeconds(10);
 	}
 
-	IEnumerator joystrickdelay()
+	IEnumerator JoystickDelay()
 	{
 		joystick.SetActive(false);
 		yield return new WaitForSeconds(0.01f);
@@ -76,8 +76,7 @@ public class DriveMe : MonoBehaviour {
 		speed = GetComponent<Rigidbody>().velocity.magnitude * 3.6f;
 		if (!IsFlyCar)
 		{
-			float steerWheel = JoyObject.transform.localPosition.x * 20;
-			currentsteer = steerWheel;
+			currentsteer = JoyObject.transform.localPosition.x * 20;
 			// Take-off needs rotors unfolded and at least 45 km/h, and IsMainFan blocks it.
 			if (IsFan && !IsMainFan && speed >= 45f)
 			{
@@ -115,11 +114,11 @@ public class DriveMe : MonoBehaviour {
 
 			// Stick x turns and banks in opposite signs while y pitches; x=10 gives 5 degrees yaw
 			// and -5 roll each frame.
-			float angle = JoyObject.transform.localPosition.x;
-			float y = angle / 2;
-			float z = -angle / 2;
-			float dir = JoyObject.transform.localPosition.y;
-			float x = -dir / (3f);
+			float stickX = JoyObject.transform.localPosition.x;
+			float y = stickX / 2;
+			float z = -stickX / 2;
+			float stickY = JoyObject.transform.localPosition.y;
+			float x = -stickY / 3f;
 
 			transform.Rotate(x, y, z);
 			// Only with the stick centred and once StartSkyFly has set IsTriger, pitch and roll
@@ -131,18 +130,18 @@ public class DriveMe : MonoBehaviour {
 				{
 					if (IsTriger)
 					{
-						float value1 = 0f;
-						float value2 = 0f;
+						float targetRoll = 0f;
+						float targetPitch = 0f;
 						if (transform.eulerAngles.x > 180)
 						{
-							value2 = 360f;
+							targetPitch = 360f;
 						}
 						if (transform.eulerAngles.z > 180)
 						{
-							value1 = 360f;
+							targetRoll = 360f;
 						}
-						Vector3 endvalue = new Vector3(value2, transform.eulerAngles.y, value1);
-						transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, endvalue, Time.deltaTime * 1f);
+						Vector3 levelAngles = new Vector3(targetPitch, transform.eulerAngles.y, targetRoll);
+						transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, levelAngles, Time.deltaTime * 1f);
 					}
 				}
 			}
@@ -288,8 +287,8 @@ public class DriveMe : MonoBehaviour {
 			{
 				collisionCount ++;
 				gameOver();
-				GameObject riseBloom=Instantiate(Resources.Load("TirePop"), contact.point, Quaternion.identity) as GameObject;
-				Destroy(riseBloom,5f);
+				GameObject tirePop=Instantiate(Resources.Load("TirePop"), contact.point, Quaternion.identity) as GameObject;
+				Destroy(tirePop,5f);
 			}
 		}
 
@@ -299,9 +298,9 @@ public class DriveMe : MonoBehaviour {
 	{
 		if (collisionCount >= 3)
 		{
-			foreach(ParticleSystem obj in Smoke)
+			foreach(ParticleSystem p in Smoke)
 			{
-				obj.Play();
+				p.Play();
 			}
 			if (collisionCount >= 4)
 			{
