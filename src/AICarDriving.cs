@@ -23,7 +23,7 @@ public class AICarDriving : MonoBehaviour {
 	public Rigidbody myCarRB;
 
 	float
-		deaccelarationSpeed = 20f;
+		decelerationTorque = 20f;
 
 	public WheelCollider[] WC;
 
@@ -35,7 +35,7 @@ public class AICarDriving : MonoBehaviour {
 	public bool IsRunnable;
 
 	Vector3 MyLastPosition;
-	int DefaultValue;
+	int firstWaypoint;
 
 	private float resetTime = 10f;
 	public bool Reset = true;
@@ -51,7 +51,7 @@ public class AICarDriving : MonoBehaviour {
 		IsRunnable = true;
 		MyLastPosition = transform.position;
 		StartCoroutine ("AccidentCheck");
-		DefaultValue = 0;
+		firstWaypoint = 0;
 	}
 	 	
 	// Update is called once per frame
@@ -64,11 +64,11 @@ public class AICarDriving : MonoBehaviour {
 
 	void GetPath(){
 		// The result includes PathGroup itself, which is skipped so only its children form the path.
-		Transform[] t_r = PathGroup.GetComponentsInChildren<Transform> ();
+		Transform[] pathTransforms = PathGroup.GetComponentsInChildren<Transform> ();
 		Path = new List<Transform>();
-		for (int i = 0; i < t_r.Length; i++) {
-			if(t_r[i] != PathGroup)
-				Path.Add (t_r[i]);
+		for (int i = 0; i < pathTransforms.Length; i++) {
+			if(pathTransforms[i] != PathGroup)
+				Path.Add (pathTransforms[i]);
 
 		}
 	}
@@ -111,10 +111,10 @@ public class AICarDriving : MonoBehaviour {
 		{
 			// At or above TopSpeed all four wheels brake and get a slight reverse torque instead
 			// of drive.
-			WC [0].brakeTorque = deaccelarationSpeed;
-			WC [1].brakeTorque = deaccelarationSpeed;
-			WC [2].brakeTorque = deaccelarationSpeed;
-			WC [3].brakeTorque = deaccelarationSpeed;
+			WC [0].brakeTorque = decelerationTorque;
+			WC [1].brakeTorque = decelerationTorque;
+			WC [2].brakeTorque = decelerationTorque;
+			WC [3].brakeTorque = decelerationTorque;
 
 			WC [0].motorTorque = -1f;
 			WC [1].motorTorque = -1f;
@@ -131,7 +131,7 @@ public class AICarDriving : MonoBehaviour {
 		if (Reset) {
 			transform.position = myoldPostionRotation.position;
 			transform.rotation = myoldPostionRotation.rotation;
-			currentObj = DefaultValue;
+			currentObj = firstWaypoint;
 			IsRunnable = true;
 		}
 	}
@@ -143,12 +143,12 @@ public class AICarDriving : MonoBehaviour {
 		// X and Z are rounded to centimetres and height is ignored. A car that moved less than
 		// that across resetTime (10 s) counts as stuck. The check then starts over for the next
 		// resetTime.
-		double xx = System.Math.Round (transform.position.x, 2);
-		double zz = System.Math.Round (transform.position.z, 2);
-		double xx1 = System.Math.Round (MyLastPosition.x, 2);
-		double zz1 = System.Math.Round (MyLastPosition.z, 2);
+		double x = System.Math.Round (transform.position.x, 2);
+		double z = System.Math.Round (transform.position.z, 2);
+		double lastX = System.Math.Round (MyLastPosition.x, 2);
+		double lastZ = System.Math.Round (MyLastPosition.z, 2);
 
-		if (xx1 == xx && zz1 == zz) {
+		if (lastX == x && lastZ == z) {
 			ResetMe ();
 		}
 		MyLastPosition = transform.position;
