@@ -9,7 +9,7 @@ public class CamHandle : MonoBehaviour {
 	public Transform car;
 	private Vector3 rotationVector;
 	public float distance = 6.4f, height = 1.4f;
-	private float rotationDamping = 2f, heightDamping = 2f, zoomRacio = 0.5f, DefaultFOV = 60f;
+	private float rotationDamping = 2f, heightDamping = 2f, zoomRatio = 0.5f, DefaultFOV = 60f;
 
 	public Vector3 [] levelCarPosition;
 	public Vector3 [] levelCarRotation;
@@ -17,8 +17,8 @@ public class CamHandle : MonoBehaviour {
 	public Vector3 [] freeCarPosition;
 	public Vector3 [] freeCarRotation;
 
-	GameObject goCar;
-	DriveMe DM;
+	GameObject playerObject;
+	DriveMe driveMe;
 
 	void Start () {
 		// The integer Range excludes its maximum, so rand is 0, 1 or 2.
@@ -38,10 +38,10 @@ public class CamHandle : MonoBehaviour {
 
 		setPosition ();
 
-		goCar = GameObject.FindWithTag ("Player");
+		playerObject = GameObject.FindWithTag ("Player");
 
-		if (goCar) {
-			DM = goCar.GetComponent<DriveMe>();
+		if (playerObject) {
+			driveMe = playerObject.GetComponent<DriveMe>();
 		}
 	}
 	void setPosition()
@@ -96,9 +96,9 @@ public class CamHandle : MonoBehaviour {
 			return;
 		Vector3 localVelocity = car.InverseTransformDirection(car.GetComponent<Rigidbody>().velocity);
 
-		// DM comes from the Player-tagged object found in Start. On the ground, when reversing
+		// driveMe comes from the Player-tagged object found in Start. On the ground, when reversing
 		// faster than 0.1 locally, the yaw gets a 140° offset.
-		if (DM.IsFlyCar == false) {
+		if (driveMe.IsFlyCar == false) {
 			if (localVelocity.z < -0.1) {
 				rotationVector.y = car.eulerAngles.y + 140f;
 			} else {
@@ -110,6 +110,6 @@ public class CamHandle : MonoBehaviour {
 
 		float tempSpeed = car.GetComponent<Rigidbody>().velocity.magnitude;
 		// Camera Zoom
-		GetComponent<Camera>().fieldOfView = DefaultFOV + tempSpeed * zoomRacio;
+		GetComponent<Camera>().fieldOfView = DefaultFOV + tempSpeed * zoomRatio;
 	}
 }
