@@ -33,12 +33,12 @@ public class ChooseLevel : MonoBehaviour {
 
 	void AdDisplay ()
 	{
-		GameObject temp = GameObject.Find ("Add");
-		if (temp) {
-			GoogleMobileAdsDemoScript tobj = temp.GetComponent<GoogleMobileAdsDemoScript>();
-			if(tobj)
+		GameObject adObject = GameObject.Find ("Add");
+		if (adObject) {
+			GoogleMobileAdsDemoScript adScript = adObject.GetComponent<GoogleMobileAdsDemoScript>();
+			if(adScript)
 			{
-				tobj.showI();
+				adScript.showI();
 			}
 		}
 		
@@ -102,12 +102,12 @@ public class ChooseLevel : MonoBehaviour {
 	{
 		// The click sound goes through the persistent Sound object. If the object or component is
 		// missing, it is skipped.
-		GameObject BGMobj = GameObject.Find ("Sound");
-		if (BGMobj) {
-			BGSound sobj = BGMobj.GetComponent<BGSound>();
-			if(sobj)
+		GameObject soundObject = GameObject.Find ("Sound");
+		if (soundObject) {
+			BGSound sound = soundObject.GetComponent<BGSound>();
+			if(sound)
 			{
-				sobj.BTEffect();
+				sound.BTEffect();
 			}
 		}
 	}

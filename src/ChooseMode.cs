@@ -16,12 +16,12 @@ public class ChooseMode : MonoBehaviour {
 	void AdDisplay ()
 	{
 		// The ad shows only if an object named Add carries the component.
-		GameObject temp = GameObject.Find ("Add");
-		if (temp) {
-			GoogleMobileAdsDemoScript tobj = temp.GetComponent<GoogleMobileAdsDemoScript>();
-			if(tobj)
+		GameObject adObject = GameObject.Find ("Add");
+		if (adObject) {
+			GoogleMobileAdsDemoScript adScript = adObject.GetComponent<GoogleMobileAdsDemoScript>();
+			if(adScript)
 			{
-				tobj.showI();
+				adScript.showI();
 			}
 		}
 
@@ -75,12 +75,12 @@ public class ChooseMode : MonoBehaviour {
 
 	void btPlay ()
 	{
-		GameObject BGMobj = GameObject.Find ("Sound");
-		if (BGMobj) {
-			BGSound sobj = BGMobj.GetComponent<BGSound>();
-			if(sobj)
+		GameObject soundObject = GameObject.Find ("Sound");
+		if (soundObject) {
+			BGSound sound = soundObject.GetComponent<BGSound>();
+			if(sound)
 			{
-				sobj.BTEffect();
+				sound.BTEffect();
 			}
 		}
 	}
