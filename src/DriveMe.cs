@@ -20,7 +20,7 @@ public class DriveMe : MonoBehaviour {
 
 	public bool IsFlyCar;
 	private bool IsFan;
-	private bool IsTriger;
+	private bool IsFullFlight;
 	public bool DestroyFan;
 	public bool IsMainFan;
 	private int collisionCount=0;
@@ -121,14 +121,14 @@ public class DriveMe : MonoBehaviour {
 			float x = -stickY / 3f;
 
 			transform.Rotate(x, y, z);
-			// Only with the stick centred and once StartSkyFly has set IsTriger, pitch and roll
+			// Only with the stick centred and once StartSkyFly has set IsFullFlight, pitch and roll
 			// ease back toward level. Angles over 180 aim at 360 rather than 0 so they approach
 			// from the near side.
 			if (JoyObject.transform.localPosition.x == 0)
 			{
 				if (JoyObject.transform.localPosition.y == 0)
 				{
-					if (IsTriger)
+					if (IsFullFlight)
 					{
 						float targetRoll = 0f;
 						float targetPitch = 0f;
@@ -198,7 +198,7 @@ public class DriveMe : MonoBehaviour {
 			}
 			IsFlyCar = false;
 			IsFan = false;
-			IsTriger = false;
+			IsFullFlight = false;
 			DestroyFan = false;
 			StopCoroutine("StartSkyFly");
 			StopCoroutine("FanFlag");
@@ -228,7 +228,7 @@ public class DriveMe : MonoBehaviour {
 				GetComponent<Rigidbody>().isKinematic = false;
 				IsFlyCar = false;
 				IsFan = false;
-				IsTriger = false;
+				IsFullFlight = false;
 				StopCoroutine("StartSkyFly");
 				StopCoroutine("FanFlag");
 				GameObject obj = GameObject.FindWithTag("Player");
@@ -245,7 +245,7 @@ public class DriveMe : MonoBehaviour {
 			}
 			// Touching city or road in full flight folds the rotors and returns driving control,
 			// like the button.
-			if (IsFan && IsFlyCar && IsTriger)
+			if (IsFan && IsFlyCar && IsFullFlight)
 			{
 				planeimg.texture = planered;
 				PlayerPrefs.SetInt("plane", 0);
@@ -260,7 +260,7 @@ public class DriveMe : MonoBehaviour {
 				}
 				IsFlyCar = false;
 				IsFan = false;
-				IsTriger = false;
+				IsFullFlight = false;
 				DestroyFan = false;
 				StopCoroutine("StartSkyFly");
 				StopCoroutine("FanFlag");
@@ -344,7 +344,7 @@ public class DriveMe : MonoBehaviour {
 				{
 					// Unlike the collision path, this leaves the plane image, pref, speed and
 					// boosters unchanged; driving control is handed back.
-					if (IsTriger)
+					if (IsFullFlight)
 					{
 						GetComponent<Animation>()["Take 001"].speed = -1;
 						GetComponent<Animation>().Play("Take 001");
@@ -352,7 +352,7 @@ public class DriveMe : MonoBehaviour {
 						GetComponent<Rigidbody>().isKinematic = false;
 						IsFlyCar = false;
 						IsFan = false;
-						IsTriger = false;
+						IsFullFlight = false;
 						DestroyFan = false;
 						StopCoroutine("StartSkyFly");
 						StopCoroutine("FanFlag");
@@ -387,13 +387,13 @@ public class DriveMe : MonoBehaviour {
 
 	IEnumerator StartSkyFly()
 	{
-		// IsTriger marks full flight only from here, which enables auto-levelling and crash
+		// IsFullFlight marks full flight only from here, which enables auto-levelling and crash
 		// landings.
 		yield return new WaitForSeconds(3);
 		if (!IsMainFan)
 		{
 			GetComponent<Rigidbody>().isKinematic = true;
-			IsTriger = true;
+			IsFullFlight = true;
 			yield return new WaitForSeconds(0.1f);
 			GetComponent<Rigidbody>().isKinematic = false;
 			GetComponent<Rigidbody>().useGravity = false;
